@@ -34,9 +34,9 @@ public class DataItemApplication : IService
     /// <returns></returns>
     public async Task<int> Remove(string keyValue)
     {
-        // Collects the detail rows and child categories whose ParentId is this key, so they are
-        // deleted with the category itself.
-        var detailEntity = await dataItemDetailService.Find().Where(t=>t.ParentId==keyValue).ToListAsync();
+        // Collects the category's detail rows (ItemId) and its child categories (ParentId), so
+        // they are deleted with the category itself.
+        var detailEntity = await dataItemDetailService.Find().Where(t=>t.ItemId==keyValue).ToListAsync();
         var dataItemList = await dataItemService.Find().Where(t=>t.ParentId==keyValue).ToListAsync();
         
         var entity = await dataItemService.Find().FirstOrDefaultAsync(t=>t.ItemId==keyValue);
@@ -75,7 +75,7 @@ public class DataItemApplication : IService
     /// <returns></returns>
     public async Task<DataItemDetailEntity> DetailEntity(string keyValue)
     {
-        return await dataItemDetailService.Find().FirstOrDefaultAsync(t=>t.ItemId==keyValue);
+        return await dataItemDetailService.Find().FirstOrDefaultAsync(t=>t.ItemDetailId==keyValue);
     }
     /// <summary>
     /// 删除明细实体
@@ -112,8 +112,7 @@ public class DataItemApplication : IService
     /// <returns></returns>
     public async Task<int> DetailEnabledMark(string keyValue)
     {
-        // Looks up by ItemDetailId, while DetailEntity looks up by ItemId. A missing row gives
-        // null and the next line throws.
+        // Looks up by ItemDetailId. A missing row gives null and the next line throws.
         var entity = await dataItemDetailService.Find().Where(t=>t.ItemDetailId==keyValue).FirstOrDefaultAsync();
         // Flips 1 to 0; any other value, 0 included, becomes 1.
         entity.EnabledMark = entity.EnabledMark == 1 ? 0 : 1;

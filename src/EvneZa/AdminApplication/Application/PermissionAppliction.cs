@@ -262,7 +262,7 @@ namespace EvneZa.AdminApplication.Application
                 {
                     CreateDate = DateTime.Now,
                     CreateUserId = accountService.Current?.UserId,
-                    CreateUserName = accountService.Current?.Name,
+                    CreateUserName = accountService.Current?.Account,
                     Category = 6,
                     ObjectId = objectId,
                     ItemType = 5,

@@ -42,5 +42,10 @@ namespace EvneZa.AdminApplication.Enums
         /// </summary>
         [Description("用户")]
         User = 7,
+        /// <summary>
+        /// 模块
+        /// </summary>
+        [Description("模块")]
+        Module = 8,
     }
 }

@@ -4,7 +4,7 @@ using System.Text;
 
 namespace EvneZa.AdminApplication.Extensions
 {
-    public class CryptoUnit
+    public static class CryptoUnit
     {
      
         public static byte[] GetKey(string password)
@@ -44,7 +44,7 @@ namespace EvneZa.AdminApplication.Extensions
         /// <param name="appSecret"></param>
         /// <param name="ts"></param>
         /// <returns></returns>
-        public static string GetSign(Dictionary<string, object> data, string appSecret, string ts)
+        public static string GetSign(this Dictionary<string, object> data, string appSecret, string ts)
         {
             //1.拼接参数
             string sign = "";

@@ -1,6 +1,6 @@
 namespace EvneZa.AdminApplication.Extensions
 {
-    public class UnixTimeUtil
+    public static class UnixTimeUtil
     {
         /// <summary>
         /// 时间戳转换成日期
@@ -30,7 +30,7 @@ namespace EvneZa.AdminApplication.Extensions
         /// <param name="time"></param>
         /// <param name="lv">1=秒 2=毫秒(默认秒级)</param>
         /// <returns></returns>
-        public static string DtToUnix(DateTime time, int lv = 1)
+        public static string DtToUnix(this DateTime time, int lv = 1)
         {
             DateTimeOffset offset = time;
             long unix;

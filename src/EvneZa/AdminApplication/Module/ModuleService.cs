@@ -8,7 +8,6 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Linq;
 using EvneZa.Core;
-using Jalrano.Extention;
 using Jalrano.Models;
 using Jalrano.Json;
 using Microsoft.Extensions.Caching.Memory;

@@ -13,8 +13,6 @@ using EvneZa.AdminApplication.Account.Model;
 using EvneZa.AdminApplication.Entity;
 using System.ComponentModel.Design;
 using VelteNo.Host.Controllers;
-using VelteNo.Host.Models;
-using EvneZa.IService;
 
 namespace Jalrano.Host.Api
 {

@@ -2,7 +2,6 @@ using System.Text.Json;
 using System.ComponentModel.DataAnnotations;
 using System.IdentityModel.Tokens.Jwt;
 using Jalrano;
-using Jalrano.ToCode;
 using EvneZa.AdminApplication.Entity;
 using EvneZa.AdminApplication.Model;
 
