@@ -79,7 +79,7 @@ namespace EvneZa.AdminApplication.Account
 
         public bool IsSessionValid(string userId, string sessionId)
         {
-            return userId != null && cache.TryGetValue(SessionKey(userId), out string stored) && stored == sessionId;
+            return cache.TryGetValue(SessionKey(userId), out string stored) && stored == sessionId;
         }
 
         public async Task<UserModel> GetCurrent()
