@@ -1,11 +1,9 @@
 -- Schema of the 13 tables of BaseDbContext (MariaDB / MySQL), with the seeded sign-in:
 -- organisation "总部", role "系统管理员", system user admin / admin123.
+-- Tables and seed rows are made only where they are missing, so a second run keeps the stored rows.
 SET NAMES utf8mb4;
 
-DROP TABLE IF EXISTS Base_Organize, Base_Role, Base_User, Base_Module, Base_ModuleButton, Base_UserRelation,
-  Base_DataItem, Base_DataItemDetail, Base_Authorize, base_config, Base_AppClient, Base_AppLog, OperationLog;
-
-CREATE TABLE Base_Organize (
+CREATE TABLE IF NOT EXISTS Base_Organize (
   OrganizeId varchar(64) NOT NULL PRIMARY KEY,
   Category int NOT NULL DEFAULT 0,
   ParentId varchar(64) NULL,
@@ -40,7 +38,7 @@ CREATE TABLE Base_Organize (
   ModifyUserName varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_Role (
+CREATE TABLE IF NOT EXISTS Base_Role (
   RoleId varchar(64) NOT NULL PRIMARY KEY,
   OrganizeId varchar(64) NULL,
   OrganizeName varchar(250) NULL,
@@ -58,7 +56,7 @@ CREATE TABLE Base_Role (
   ModifyUserName varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_User (
+CREATE TABLE IF NOT EXISTS Base_User (
   UserId varchar(64) NOT NULL PRIMARY KEY,
   EnCode varchar(250) NULL,
   Account varchar(250) NULL,
@@ -114,7 +112,7 @@ CREATE TABLE Base_User (
   ModifyUserName varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_Module (
+CREATE TABLE IF NOT EXISTS Base_Module (
   ModuleId varchar(64) NOT NULL PRIMARY KEY,
   ParentId varchar(64) NULL,
   EnCode varchar(250) NULL,
@@ -139,7 +137,7 @@ CREATE TABLE Base_Module (
   ModifyUserName varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_ModuleButton (
+CREATE TABLE IF NOT EXISTS Base_ModuleButton (
   ModuleButtonId varchar(64) NOT NULL PRIMARY KEY,
   ModuleId varchar(64) NULL,
   ParentId varchar(64) NULL,
@@ -150,13 +148,13 @@ CREATE TABLE Base_ModuleButton (
   SortCode int NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_UserRelation (
+CREATE TABLE IF NOT EXISTS Base_UserRelation (
   UserRelationId varchar(64) NOT NULL PRIMARY KEY,
   UserId varchar(64) NULL,
   ObjectId varchar(64) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_DataItem (
+CREATE TABLE IF NOT EXISTS Base_DataItem (
   ItemId varchar(64) NOT NULL PRIMARY KEY,
   ParentId varchar(64) NULL,
   ItemCode varchar(250) NULL,
@@ -175,7 +173,7 @@ CREATE TABLE Base_DataItem (
   ModifyUserName varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_DataItemDetail (
+CREATE TABLE IF NOT EXISTS Base_DataItemDetail (
   ItemDetailId varchar(64) NOT NULL PRIMARY KEY,
   ItemId varchar(64) NULL,
   ParentId varchar(64) NULL,
@@ -197,7 +195,7 @@ CREATE TABLE Base_DataItemDetail (
   ModifyUserName varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_Authorize (
+CREATE TABLE IF NOT EXISTS Base_Authorize (
   AuthorizeId varchar(64) NOT NULL PRIMARY KEY,
   Category int NOT NULL DEFAULT 0,
   ObjectId varchar(64) NULL,
@@ -209,7 +207,7 @@ CREATE TABLE Base_Authorize (
   CreateUserName varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE base_config (
+CREATE TABLE IF NOT EXISTS base_config (
   Id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
   BName varchar(250) NULL,
   BValues varchar(250) NULL,
@@ -223,13 +221,13 @@ CREATE TABLE base_config (
   Sort float NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_AppClient (
+CREATE TABLE IF NOT EXISTS Base_AppClient (
   AppClientId varchar(64) NOT NULL PRIMARY KEY,
   AppKey varchar(250) NULL,
   AppSecret varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE Base_AppLog (
+CREATE TABLE IF NOT EXISTS Base_AppLog (
   Id int NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Application varchar(250) NULL,
   Logged datetime NOT NULL,
@@ -237,7 +235,7 @@ CREATE TABLE Base_AppLog (
   Logger varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE OperationLog (
+CREATE TABLE IF NOT EXISTS OperationLog (
   Id varchar(64) NOT NULL PRIMARY KEY,
   Enabled int NULL,
   OperationName varchar(250) NULL,
@@ -249,12 +247,12 @@ CREATE TABLE OperationLog (
   Type varchar(250) NULL
 ) DEFAULT CHARSET=utf8mb4;
 
-INSERT INTO Base_Organize (OrganizeId, ParentId, EnCode, FullName, SortCode, DeleteMark, EnabledMark, CreateDate)
+INSERT IGNORE INTO Base_Organize (OrganizeId, ParentId, EnCode, FullName, SortCode, DeleteMark, EnabledMark, CreateDate)
 VALUES ('org-root', '0', 'HQ', '总部', 1, 0, 1, NOW());
 
-INSERT INTO Base_Role (RoleId, OrganizeId, OrganizeName, EnCode, FullName, SortCode, DeleteMark, EnabledMark, CreateDate)
+INSERT IGNORE INTO Base_Role (RoleId, OrganizeId, OrganizeName, EnCode, FullName, SortCode, DeleteMark, EnabledMark, CreateDate)
 VALUES ('role-admin', 'org-root', '总部', 'admin', '系统管理员', 1, 0, 1, NOW());
 
 -- Password is CryptoUnit.Encrypt("admin123", Secretkey)
-INSERT INTO Base_User (UserId, EnCode, Account, Password, Secretkey, RealName, NickName, OrganizeId, RoleId, EnabledMark, DeleteMark, ISystem, CreateDate)
+INSERT IGNORE INTO Base_User (UserId, EnCode, Account, Password, Secretkey, RealName, NickName, OrganizeId, RoleId, EnabledMark, DeleteMark, ISystem, CreateDate)
 VALUES ('user-admin', 'admin', 'admin', 'E0316B41EB9A3D4DB594955816240259', '8391047265', '管理员', 'admin', 'org-root', 'role-admin', 1, 0, 1, NOW());
