@@ -1,5 +1,5 @@
 -- Schema of the 13 tables of BaseDbContext (MariaDB / MySQL), with the seeded sign-in:
--- organisation "总部", role "系统管理员", system user admin / admin123.
+-- organisation "总部", role "系统管理员", system user admin / admin123 and its relation to that role.
 -- Tables and seed rows are made only where they are missing, so a second run keeps the stored rows.
 SET NAMES utf8mb4;
 
@@ -256,3 +256,6 @@ VALUES ('role-admin', 'org-root', '总部', 'admin', '系统管理员', 1, 0, 1,
 -- Password is CryptoUnit.Encrypt("admin123", Secretkey)
 INSERT IGNORE INTO Base_User (UserId, EnCode, Account, Password, Secretkey, RealName, NickName, OrganizeId, RoleId, EnabledMark, DeleteMark, ISystem, CreateDate)
 VALUES ('user-admin', 'admin', 'admin', 'E0316B41EB9A3D4DB594955816240259', '8391047265', '管理员', 'admin', 'org-root', 'role-admin', 1, 0, 1, NOW());
+
+INSERT IGNORE INTO Base_UserRelation (UserRelationId, UserId, ObjectId)
+VALUES ('relation-admin', 'user-admin', 'role-admin');
