@@ -52,8 +52,10 @@ public class ApplicationJobTests(AppFixture app)
         var permission = services.GetRequiredService<PermissionAppliction>();
         var granted = await AddModule(services, "0");
         var other = await AddModule(services, "0");
+        var disabled = await AddModule(services, "0");
+        await services.GetRequiredService<ModuleService>().Enabled(disabled.ModuleId);
 
-        Assert.Equal(1, await permission.SaveAuthorize(AuthorizeTypeEnum.Role, roleId, granted.ModuleId, null, null, null));
+        Assert.Equal(1, await permission.SaveAuthorize(AuthorizeTypeEnum.Role, roleId, granted.ModuleId + "," + disabled.ModuleId, null, null, null));
         var routes = (await permission.RoutesList()).Select(m => m.ModuleId).ToList();
         Assert.Equal(new[] { granted.ModuleId }, routes);
 
@@ -66,6 +68,7 @@ public class ApplicationJobTests(AppFixture app)
         Assert.Equal(new[] { other.ModuleId }, (await permission.GetMenuData(roleId)).Select(m => m.ModuleId));
         Assert.Equal(new[] { other.ModuleId }, (await permission.AuthorizedDataList(roleId)).Select(a => a.ItemId));
         Assert.Equal(new[] { other.ModuleId }, await permission.AuthorizedKeyList(roleId));
+        Assert.True((await permission.OrganizeTreeJson(roleId)).Single(n => n.Id == "org-root").Checked);
     }
 
     [Fact]
@@ -92,6 +95,7 @@ public class ApplicationJobTests(AppFixture app)
         Assert.Equal(0, (await dictionary.DetailEntity(second.ItemDetailId)).EnabledMark);
         Assert.Equal(new[] { "first", "second" }, (await services.GetRequiredService<DataItemDetailService>().GetDataItemList(code)).Select(d => d.ItemName));
         Assert.Equal(2, (await services.GetRequiredService<DataItemService>().GetPaginaList(Condition(new { itemCode = code }))).Count);
+        Assert.Equal(2, (await services.GetRequiredService<DataItemService>().GetPaginaList(Condition(new { itemCode = code, isTree = "1" }))).Count);
         Assert.Equal(1, (await services.GetRequiredService<DataItemDetailService>().GetPaginaList(Condition(new { itemId = category.ItemId, itemName = "sec" }))).Count);
 
         Assert.Equal(1, await dictionary.DetailRemove(first.ItemDetailId));
@@ -133,10 +137,14 @@ public class ApplicationJobTests(AppFixture app)
         var group = AppFixture.NewName("g");
         var name = AppFixture.NewName("k");
         await config.SaveFormDictionary(group, new Dictionary<string, string> { [name] = "first", ["enableCallBack"] = "1" });
+        var remarked = await config.Find().SingleAsync(t => t.BGroup == group && t.BName == name);
+        remarked.BMark = "remark";
+        await config.SaveForm(remarked);
         await config.SaveFormDictionary(group, new Dictionary<string, string> { [name] = "second" });
         try
         {
             Assert.Equal("second", await config.GetValue(name));
+            Assert.Equal("remark", (await config.Find().AsNoTracking().SingleAsync(t => t.Id == remarked.Id)).BMark);
             var values = await config.FindGroup(group);
             Assert.Equal(2, values.Count);
             Assert.Equal("second", values[name].GetValue<string>());
@@ -173,9 +181,12 @@ public class ApplicationJobTests(AppFixture app)
         Assert.Equal(2, (await buttons.GetPaginaList(Condition(new { moduleId }))).Count);
         Assert.Equal(new[] { "add", "edit" }, (await buttons.GetAutherButton(moduleId, roleId, true)).Select(b => b.FullName));
         Assert.Equal(new[] { "edit" }, (await buttons.GetAutherButton(moduleId, roleId, false)).Select(b => b.FullName));
+        var last = new ModuleButtonEntity { ModuleButtonId = "00000000-" + moduleId, ModuleId = moduleId, FullName = "last", SortCode = 3 };
+        await buttons.AddAsync(last);
+        Assert.Equal(new[] { "add", "edit", "last" }, ((List<ModuleButtonEntity>)(await buttons.GetPaginaList(Condition(new { moduleId }))).Data).Select(b => b.FullName));
 
         Assert.Equal(1, await buttons.Remove(add.ModuleButtonId));
-        Assert.Equal(1, await buttons.RemoveRange(new List<string> { edit.ModuleButtonId }));
+        Assert.Equal(2, await buttons.RemoveRange(new List<string> { edit.ModuleButtonId, last.ModuleButtonId }));
     }
 
     [Fact]

@@ -39,7 +39,7 @@ namespace EvneZa.AdminApplication.Application
         {
             var currentEntity = await accountService.GetCurrent();
             // A user with ISystem 1 sees every enabled, undeleted module; anyone else sees only
-            // the modules granted to their role as menu items (ItemType 1).
+            // the enabled, undeleted modules granted to their role as menu items (ItemType 1).
             if (currentEntity.ISystem == 1)
             {
                 return await moduleService.Find().Where(t => t.EnabledMark == 1 && t.DeleteMark == 0).OrderBy(t => t.SortCode).ToListAsync();
@@ -48,7 +48,7 @@ namespace EvneZa.AdminApplication.Application
             {
                 // The sort runs in memory after the join has been loaded.
                 return (await (from a in authorizeService.Find().Where(t => t.ItemType == 1 && t.ObjectId == currentEntity.RoleId)
-                               join m in moduleService.Find() on a.ItemId equals m.ModuleId
+                               join m in moduleService.Find().Where(t => t.EnabledMark == 1 && t.DeleteMark == 0) on a.ItemId equals m.ModuleId
                                select m).ToListAsync()).OrderBy(t => t.SortCode).ToList();
             }
         }
@@ -98,7 +98,8 @@ namespace EvneZa.AdminApplication.Application
                     arrayModuleButtonId = moduleButtonIds.Split(',').ToList();
                 }
                 //删除历史权限
-                var existModuleButton = await authorizeService.Find().Where(t => t.ObjectId == objectId).ToListAsync();
+                // Only the menu and button grants (ItemType 1 and 2) are replaced; organisation grants stay.
+                var existModuleButton = await authorizeService.Find().Where(t => t.ObjectId == objectId && (t.ItemType == 1 || t.ItemType == 2)).ToListAsync();
                 await authorizeService.RemoveRangeAsync(existModuleButton);
 
                 #region 菜单保存

@@ -101,7 +101,8 @@ namespace EvneZa.AdminApplication.Authorize
                     var queryParam = pagination.ConditionJson.ToJObject();
                     if (queryParam["category"] != null && !string.IsNullOrEmpty(queryParam["category"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.Category == queryParam["category"].GetValue<int>());
+                        var category = queryParam["category"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.Category == category);
                     }
                     if (queryParam["objectId"] != null && !string.IsNullOrEmpty(queryParam["objectId"].ToString()))
                     {
@@ -109,7 +110,8 @@ namespace EvneZa.AdminApplication.Authorize
                     }
                     if (queryParam["itemType"] != null && !string.IsNullOrEmpty(queryParam["itemType"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.ItemType == queryParam["itemType"].GetValue<int>());
+                        var itemType = queryParam["itemType"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.ItemType == itemType);
                     }
                     if (queryParam["itemId"] != null && !string.IsNullOrEmpty(queryParam["itemId"].ToString()))
                     {
@@ -117,7 +119,8 @@ namespace EvneZa.AdminApplication.Authorize
                     }
                     if (queryParam["sortCode"] != null && !string.IsNullOrEmpty(queryParam["sortCode"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.SortCode == queryParam["sortCode"].GetValue<int>());
+                        var sortCode = queryParam["sortCode"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.SortCode == sortCode);
                     }
                     if (queryParam["createUserId"] != null && !string.IsNullOrEmpty(queryParam["createUserId"].ToString()))
                     {
@@ -136,7 +139,7 @@ namespace EvneZa.AdminApplication.Authorize
             // Counted before Skip/Take so Count is the total of all matching grants, not one page.
             int count = await iQuery.CountAsync();
             // Page is 1-based: Page 3 with Rows 20 skips 40 and takes 20.
-            iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
+            iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.AuthorizeId).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
             var pagedata = new QueryResult
             {
                 Count = count,

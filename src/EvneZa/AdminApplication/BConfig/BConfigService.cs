@@ -123,7 +123,7 @@ namespace EvneZa.AdminApplication.BConfig
                 }
                 else
                 {
-                    entity.BMark = item.Key;
+                    entity.BName = item.Key;
                     entity.BValues = item.Value;
                     entity.BGroup = g;
                     list.Add(entity);
@@ -226,7 +226,7 @@ namespace EvneZa.AdminApplication.BConfig
             // The count is taken before paging, so it is the total of filtered rows.
             var count = await iQuery.CountAsync();
             // Page is 1-based: Page 3 with Rows 20 skips 40 rows and takes 20.
-            iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
+            iQuery = iQuery.OrderBy(t => t.Sort).ThenBy(t => t.Id).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
             var data = new QueryResult();
             data.Count = count;
             data.Data = await iQuery.ToListAsync();

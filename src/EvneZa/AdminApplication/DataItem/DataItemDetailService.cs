@@ -176,16 +176,28 @@ namespace EvneZa.AdminApplication.DataItem
                     
                     // The numeric fields use an exact match on an int read from the JSON value.
                     if (queryJson["isDefault"] != null && !string.IsNullOrEmpty(queryJson["isDefault"].ToString()))
-                        iQuery = iQuery.Where(t => t.IsDefault == queryJson["isDefault"].GetValue<int>());
+                    {
+                        var isDefault = queryJson["isDefault"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.IsDefault == isDefault);
+                    }
                     
                     if (queryJson["sortCode"] != null && !string.IsNullOrEmpty(queryJson["sortCode"].ToString()))
-                        iQuery = iQuery.Where(t => t.SortCode == queryJson["sortCode"].GetValue<int>());
+                    {
+                        var sortCode = queryJson["sortCode"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.SortCode == sortCode);
+                    }
                     
                     if (queryJson["deleteMark"] != null && !string.IsNullOrEmpty(queryJson["deleteMark"].ToString()))
-                        iQuery = iQuery.Where(t => t.DeleteMark == queryJson["deleteMark"].GetValue<int>());
+                    {
+                        var deleteMark = queryJson["deleteMark"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.DeleteMark == deleteMark);
+                    }
                     
                     if (queryJson["enabledMark"] != null && !string.IsNullOrEmpty(queryJson["enabledMark"].ToString()))
-                        iQuery = iQuery.Where(t => t.EnabledMark == queryJson["enabledMark"].GetValue<int>());
+                    {
+                        var enabledMark = queryJson["enabledMark"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.EnabledMark == enabledMark);
+                    }
                     
                     if (queryJson["description"] != null && !string.IsNullOrEmpty(queryJson["description"].ToString()))
                         iQuery = iQuery.Where(t => t.Description.Contains(queryJson["description"].ToString()));
@@ -212,7 +224,7 @@ namespace EvneZa.AdminApplication.DataItem
             var count = await iQuery.CountAsync();
             // Page is counted from 1. For example, Page 3 with Rows 20 skips 40 rows and returns
             // rows 41 to 60. Page 0 gives a negative skip.
-            iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows)
+            iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.ItemDetailId).Skip((pagination.Page - 1) * pagination.Rows)
                 .Take(pagination.Rows);
 
             return new QueryResult

@@ -144,23 +144,28 @@ public class DataItemService(BaseDbContext dbContext)
                 {
                     // GetValue<int> throws when the JSON value is not a number, such as "1" given
                     // as a string; the catch then drops this and later filters.
-                    iQuery = iQuery.Where(t => t.IsTree == queryJson["isTree"]!.GetValue<int>());
+                    var isTree = queryJson["isTree"]!.GetValue<int>();
+                    iQuery = iQuery.Where(t => t.IsTree == isTree);
                 }
                 if (queryJson["isNav"] is not null && !string.IsNullOrEmpty(queryJson["isNav"]?.ToString()))
                 {
-                    iQuery = iQuery.Where(t => t.IsNav == queryJson["isNav"]!.GetValue<int>());
+                    var isNav = queryJson["isNav"]!.GetValue<int>();
+                    iQuery = iQuery.Where(t => t.IsNav == isNav);
                 }
                 if (queryJson["sortCode"] is not null && !string.IsNullOrEmpty(queryJson["sortCode"]?.ToString()))
                 {
-                    iQuery = iQuery.Where(t => t.SortCode == queryJson["sortCode"]!.GetValue<int>());
+                    var sortCode = queryJson["sortCode"]!.GetValue<int>();
+                    iQuery = iQuery.Where(t => t.SortCode == sortCode);
                 }
                 if (queryJson["deleteMark"] is not null && !string.IsNullOrEmpty(queryJson["deleteMark"]?.ToString()))
                 {
-                    iQuery = iQuery.Where(t => t.DeleteMark == queryJson["deleteMark"]!.GetValue<int>());
+                    var deleteMark = queryJson["deleteMark"]!.GetValue<int>();
+                    iQuery = iQuery.Where(t => t.DeleteMark == deleteMark);
                 }
                 if (queryJson["enabledMark"] is not null && !string.IsNullOrEmpty(queryJson["enabledMark"]?.ToString()))
                 {
-                    iQuery = iQuery.Where(t => t.EnabledMark == queryJson["enabledMark"]!.GetValue<int>());
+                    var enabledMark = queryJson["enabledMark"]!.GetValue<int>();
+                    iQuery = iQuery.Where(t => t.EnabledMark == enabledMark);
                 }
                 if (queryJson["description"] is not null && !string.IsNullOrEmpty(queryJson["description"]?.ToString()))
                 {
@@ -192,9 +197,8 @@ public class DataItemService(BaseDbContext dbContext)
         // The total is counted before paging so it reflects all matching rows, not just the
         // current page.
         int totalCount = await iQuery.CountAsync();
-        // Page is 1-based: Page 3 with Rows 20 skips 40 rows and takes the next 20. No ordering is
-        // applied, so page contents depend on database order.
-        iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
+        // Page is 1-based: Page 3 with Rows 20 skips 40 rows and takes the next 20, in SortCode order.
+        iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.ItemId).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
         return new QueryResult { Count = totalCount, Data = await iQuery.ToListAsync() };
     }
 }

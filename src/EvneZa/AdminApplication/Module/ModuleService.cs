@@ -195,27 +195,33 @@ namespace EvneZa.AdminApplication.Module
                     }
                     if (obj["allowExpand"] != null && !string.IsNullOrEmpty(obj["allowExpand"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.AllowExpand == obj["allowExpand"].GetValue<int>());
+                        var allowExpand = obj["allowExpand"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.AllowExpand == allowExpand);
                     }
                     if (obj["allowEdit"] != null && !string.IsNullOrEmpty(obj["allowEdit"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.AllowEdit == obj["allowEdit"].GetValue<int>());
+                        var allowEdit = obj["allowEdit"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.AllowEdit == allowEdit);
                     }
                     if (obj["allowDelete"] != null && !string.IsNullOrEmpty(obj["allowDelete"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.AllowDelete == obj["allowDelete"].GetValue<int>());
+                        var allowDelete = obj["allowDelete"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.AllowDelete == allowDelete);
                     }
                     if (obj["sortCode"] != null && !string.IsNullOrEmpty(obj["sortCode"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.SortCode == obj["sortCode"].GetValue<int>());
+                        var sortCode = obj["sortCode"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.SortCode == sortCode);
                     }
                     if (obj["deleteMark"] != null && !string.IsNullOrEmpty(obj["deleteMark"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.DeleteMark == obj["deleteMark"].GetValue<int>());
+                        var deleteMark = obj["deleteMark"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.DeleteMark == deleteMark);
                     }
                     if (obj["enabledMark"] != null && !string.IsNullOrEmpty(obj["enabledMark"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.EnabledMark == obj["enabledMark"].GetValue<int>());
+                        var enabledMark = obj["enabledMark"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.EnabledMark == enabledMark);
                     }
                     if (obj["description"] != null && !string.IsNullOrEmpty(obj["description"].ToString()))
                     {
@@ -249,7 +255,7 @@ namespace EvneZa.AdminApplication.Module
             int count = await iQuery.CountAsync();
             //前端传的是从第一页开始，但是skip(0)表示从第一页开始，所以将每页行数*（当前页数-1）
             //比如每页10行，显示第5页，则将每页行数*（当前页数-1）=10*（5-1）=40;-》skip(40)take(10);翻页
-            iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows)
+            iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.ModuleId).Skip((pagination.Page - 1) * pagination.Rows)
                 .Take(pagination.Rows);
             QueryResult queryResult = new QueryResult();
             queryResult.Count = count;
@@ -370,35 +376,43 @@ namespace EvneZa.AdminApplication.Module
                     }
                     if (obj["isMenu"] != null && !string.IsNullOrEmpty(obj["isMenu"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.IsMenu == obj["isMenu"].GetValue<int>());
+                        var isMenu = obj["isMenu"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.IsMenu == isMenu);
                     }
                     if (obj["allowExpand"] != null && !string.IsNullOrEmpty(obj["allowExpand"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.AllowExpand == obj["allowExpand"].GetValue<int>());
+                        var allowExpand = obj["allowExpand"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.AllowExpand == allowExpand);
                     }
                     if (obj["isPublic"] != null && !string.IsNullOrEmpty(obj["isPublic"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.IsPublic == obj["isPublic"].GetValue<int>());
+                        var isPublic = obj["isPublic"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.IsPublic == isPublic);
                     }
                     if (obj["allowEdit"] != null && !string.IsNullOrEmpty(obj["allowEdit"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.AllowEdit == obj["allowEdit"].GetValue<int>());
+                        var allowEdit = obj["allowEdit"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.AllowEdit == allowEdit);
                     }
                     if (obj["allowDelete"] != null && !string.IsNullOrEmpty(obj["allowDelete"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.AllowDelete == obj["allowDelete"].GetValue<int>());
+                        var allowDelete = obj["allowDelete"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.AllowDelete == allowDelete);
                     }
                     if (obj["sortCode"] != null && !string.IsNullOrEmpty(obj["sortCode"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.SortCode == obj["sortCode"].GetValue<int>());
+                        var sortCode = obj["sortCode"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.SortCode == sortCode);
                     }
                     if (obj["deleteMark"] != null && !string.IsNullOrEmpty(obj["deleteMark"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.DeleteMark == obj["deleteMark"].GetValue<int>());
+                        var deleteMark = obj["deleteMark"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.DeleteMark == deleteMark);
                     }
                     if (obj["enabledMark"] != null && !string.IsNullOrEmpty(obj["enabledMark"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.EnabledMark == obj["enabledMark"].GetValue<int>());
+                        var enabledMark = obj["enabledMark"].GetValue<int>();
+                        iQuery = iQuery.Where(t => t.EnabledMark == enabledMark);
                     }
                     if (obj["description"] != null && !string.IsNullOrEmpty(obj["description"].ToString()))
                     {

@@ -175,7 +175,8 @@ public class ModuleButtonService(BaseDbContext dbContext) : BaseEntityService<Mo
                 if (search["sortCode"] != null && !string.IsNullOrEmpty(search["sortCode"]!.ToString()))
                 {
 
-                    iQuery = iQuery.Where(t => t.SortCode == search["sortCode"]!.GetValue<int>());
+                    var sortCode = search["sortCode"]!.GetValue<int>();
+                    iQuery = iQuery.Where(t => t.SortCode == sortCode);
                 }
             
             }
@@ -187,7 +188,7 @@ public class ModuleButtonService(BaseDbContext dbContext) : BaseEntityService<Mo
         // Counted before paging, so Count is the total of all matches, not the size of this page.
         var count =await iQuery.CountAsync();
         // Page is 1-based: Page 3 with Rows 20 skips 40 rows and takes 20.
-        iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
+        iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.ModuleButtonId).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
         QueryResult queryResult = new()
         {
             Count = count,
