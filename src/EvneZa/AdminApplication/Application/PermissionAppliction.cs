@@ -47,7 +47,7 @@ namespace EvneZa.AdminApplication.Application
             else
             {
                 // The sort runs in memory after the join has been loaded.
-                return (await (from a in authorizeService.Find().Where(t => t.ItemType == 1 && t.ObjectId == currentEntity.RoleId)
+                return (await (from a in authorizeService.Find().Where(t => t.ItemType == (int)AuthorizeItemTypeEnum.Menu && t.ObjectId == currentEntity.RoleId)
                                join m in moduleService.Find().Where(t => t.EnabledMark == 1 && t.DeleteMark == 0) on a.ItemId equals m.ModuleId
                                select m).ToListAsync()).OrderBy(t => t.SortCode).ToList();
             }
@@ -57,12 +57,12 @@ namespace EvneZa.AdminApplication.Application
         {
             // ItemType 1 rows are menu grants and ItemType 2 rows are button grants; both are
             // returned together.
-            return await authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == roleId && (t.ItemType == 1 || t.ItemType == 2)).Select(s => s.ItemId).ToListAsync(); ;
+            return await authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == roleId && (t.ItemType == (int)AuthorizeItemTypeEnum.Menu || t.ItemType == 2)).Select(s => s.ItemId).ToListAsync(); ;
         }
 
         public async Task<List<AuthorizeEntity>> AuthorizedDataList(string roleId)
         {
-            return await authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == roleId && (t.ItemType == 1 || t.ItemType == 2)).ToListAsync();
+            return await authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == roleId && (t.ItemType == (int)AuthorizeItemTypeEnum.Menu || t.ItemType == 2)).ToListAsync();
         }
 
         public async Task<List<EasyTreeData>> ModuleButtonTreeJson(string roleId)
@@ -70,7 +70,7 @@ namespace EvneZa.AdminApplication.Application
 
             // Menu and button grants are loaded together, so the checked test below matches a node
             // by ItemId against either kind.
-            var existModuleButton = authorizeService.Find().Where(t => t.ObjectId == roleId && (t.ItemType == 1 || t.ItemType == 2)).ToList();
+            var existModuleButton = authorizeService.Find().Where(t => t.ObjectId == roleId && (t.ItemType == (int)AuthorizeItemTypeEnum.Menu || t.ItemType == 2)).ToList();
             var modules = await moduleService.GetModuleEnableList();
             var moduleButtons = await moduleButtonService.Find().OrderBy(t => t.SortCode).ToListAsync();
             var treeList = AddChildButtonNode(modules, moduleButtons, existModuleButton);
@@ -99,7 +99,7 @@ namespace EvneZa.AdminApplication.Application
                 }
                 //删除历史权限
                 // Only the menu and button grants (ItemType 1 and 2) are replaced; organisation grants stay.
-                var existModuleButton = await authorizeService.Find().Where(t => t.ObjectId == objectId && (t.ItemType == 1 || t.ItemType == 2)).ToListAsync();
+                var existModuleButton = await authorizeService.Find().Where(t => t.ObjectId == objectId && (t.ItemType == (int)AuthorizeItemTypeEnum.Menu || t.ItemType == 2)).ToListAsync();
                 await authorizeService.RemoveRangeAsync(existModuleButton);
 
                 #region 菜单保存
@@ -109,7 +109,7 @@ namespace EvneZa.AdminApplication.Application
                 {
                     return new AuthorizeEntity
                     {
-                        ItemType = 1,
+                        ItemType = (int)AuthorizeItemTypeEnum.Menu,
                         ItemId = item,
                         ObjectId = objectId,
                         Category = Category,
@@ -219,7 +219,7 @@ namespace EvneZa.AdminApplication.Application
         public async Task<List<EasyTreeData>> OrganizeTreeJson(string roleId)
         {
             // Organisation grants are stored with Category 6 and ItemType 5.
-            var existModuleButton = authorizeService.Find().Where(t => t.Category == 6 && t.ItemType == 5 && t.ObjectId == roleId).ToList();
+            var existModuleButton = authorizeService.Find().Where(t => t.Category == (int)AuthorizeTypeEnum.Organize && t.ItemType == 5 && t.ObjectId == roleId).ToList();
             var data = await organizeService.Find().AsNoTracking().OrderBy(s => s.SortCode).ToListAsync();
             return GetChildNode(data, existModuleButton);
         }
@@ -249,7 +249,7 @@ namespace EvneZa.AdminApplication.Application
             // An empty organize string still yields one grant with an empty ItemId.
             string[] organizeIds = organize.Split(',');
             //删除历史权限
-            var existdata = authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == objectId && t.Category == 6 && t.ItemType == 5).ToList();
+            var existdata = authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == objectId && t.Category == (int)AuthorizeTypeEnum.Organize && t.ItemType == 5).ToList();
             // The removal and the save below are separate calls with no shared transaction, so a
             // failed save leaves the old grants already removed.
             await authorizeService.RemoveRangeAsync(existdata);
@@ -264,7 +264,7 @@ namespace EvneZa.AdminApplication.Application
                     CreateDate = DateTime.Now,
                     CreateUserId = accountService.Current?.UserId,
                     CreateUserName = accountService.Current?.Account,
-                    Category = 6,
+                    Category = (int)AuthorizeTypeEnum.Organize,
                     ObjectId = objectId,
                     ItemType = 5,
                     ItemId = item,

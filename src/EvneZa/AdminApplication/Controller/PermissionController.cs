@@ -68,7 +68,7 @@ namespace EvneZa.AdminApplication.Controller
             // get the units in whatever order Find returns them.
             if (!accountService.IsSystem)
             {
-                List<AuthorizeEntity> authorizeDatas = authorizeService.Find().Where(t => t.Category == 6 && t.ItemType == 5 && t.ObjectId == current.RoleId).ToList();
+                List<AuthorizeEntity> authorizeDatas = authorizeService.Find().Where(t => t.Category == (int)Enums.AuthorizeTypeEnum.Organize && t.ItemType == 5 && t.ObjectId == current.RoleId).ToList();
                 var orgArr = authorizeDatas.Select(t => t.ItemId).ToArray();
                 // If the role has no matching authorize rows, orgArr is empty and the tree below
                 // the inserted root node is empty.
