@@ -88,7 +88,7 @@ namespace EvneZa.AdminApplication.AppLog
 			// Counted before ordering and paging so Count is the full total.
 			int count = await iQuery.CountAsync();
 			///排序                     
-			iQuery = iQuery.OrderByDescending(t => t.Logged).Skip<AppLogEntity>((pagination.Page - 1) * pagination.Rows).Take<AppLogEntity>(pagination.Rows);
+			iQuery = iQuery.OrderByDescending(t => t.Logged).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
 			var pagedata = new QueryResult
 			{
 				Count = count,

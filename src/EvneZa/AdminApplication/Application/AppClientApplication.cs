@@ -29,7 +29,7 @@ public class AppClientApplication : IService
         if (!CompareTimestamps(ts, now.DtToUnix(), 10))
         {
             return false;
-        };
+        }
         var signString = data.GetSign(secret!, ts);
         return sign==signString;
     }

@@ -57,7 +57,7 @@ namespace EvneZa.AdminApplication.Application
         {
             // ItemType 1 rows are menu grants and ItemType 2 rows are button grants; both are
             // returned together.
-            return await authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == roleId && (t.ItemType == (int)AuthorizeItemTypeEnum.Menu || t.ItemType == 2)).Select(s => s.ItemId).ToListAsync(); ;
+            return await authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == roleId && (t.ItemType == (int)AuthorizeItemTypeEnum.Menu || t.ItemType == 2)).Select(s => s.ItemId).ToListAsync();
         }
 
         public async Task<List<AuthorizeEntity>> AuthorizedDataList(string roleId)
@@ -103,7 +103,6 @@ namespace EvneZa.AdminApplication.Application
                 await authorizeService.RemoveRangeAsync(existModuleButton);
 
                 #region 菜单保存
-                var Category = (int)authorizeType;
                 // SortCode follows list position from 1, so "a,b,c" gives 1, 2 and 3.
                 var modules = arrayModuleId.Select((item, t) =>
                 {
@@ -112,7 +111,7 @@ namespace EvneZa.AdminApplication.Application
                         ItemType = (int)AuthorizeItemTypeEnum.Menu,
                         ItemId = item,
                         ObjectId = objectId,
-                        Category = Category,
+                        Category = (int)authorizeType,
                         SortCode = t + 1,
                         CreateDate = DateTime.Now,
                         CreateUserId = currentEntity.UserId,
@@ -193,7 +192,6 @@ namespace EvneZa.AdminApplication.Application
                             button.Id = bitem.ModuleButtonId;
                             button.Text = bitem.FullName;
                             button.Attributes = "1";
-                            button.Checked = false;
                             button.Checked = data.Count(t => t.ItemId == bitem.ModuleButtonId) == 0 ? false : true;
                             // A new button node has no children, so Children is always set to null
                             // here and the button is a leaf in the output.

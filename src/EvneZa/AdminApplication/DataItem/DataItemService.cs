@@ -16,7 +16,7 @@ namespace EvneZa.AdminApplication.DataItem;
 /// 数据字典
 /// </summary>
 public class DataItemService(BaseDbContext dbContext)
-    : BaseEntityService<DataItemEntity>((DbContext)dbContext)
+    : BaseEntityService<DataItemEntity>(dbContext)
     , IService
 {
     /// <summary>

@@ -52,7 +52,6 @@ namespace EvneZa.AdminApplication.Extensions
             string strCode2 = "abcdefghijklmnopqrstuvwxyz";
             string strCode3 = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
             string strCode4 = "@%#!*";
-            TimerStart();
             string strcode = "";
             if (IGrade == 2) { strcode = SplicingCode(strCode1 + strCode2, len); }
             else if (IGrade == 3) { strcode = SplicingCode(strCode1 + strCode2 + strCode3, len); }
@@ -64,15 +63,10 @@ namespace EvneZa.AdminApplication.Extensions
         private static string SplicingCode(string seed, int len)
         {
             string strcode = "";
-            int num = 0;
             for (int i = 0; i < len; i++)
             {
-                int newStarta = RandomNumberGenerator.GetInt32(seed.Length);
-                if (num != newStarta)
-                {
-                    num = newStarta;
-                }
-                strcode += seed[newStarta].ToString();
+                int index = RandomNumberGenerator.GetInt32(seed.Length);
+                strcode += seed[index].ToString();
             }
             return strcode;
         }

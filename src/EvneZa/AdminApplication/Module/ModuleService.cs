@@ -314,7 +314,7 @@ namespace EvneZa.AdminApplication.Module
 
 
         /// <summary>
-        /// 获取列表ֵ
+        /// 获取列表
         /// </summary>
         /// <param name="parentid"></param>
         /// <returns></returns>
@@ -322,7 +322,7 @@ namespace EvneZa.AdminApplication.Module
         {
             // Only deleted rows are excluded, so disabled children are still listed. It is read
             // without tracking.
-            return Find().AsNoTracking().Where(t => t.DeleteMark == 0 && t.ParentId == parentid).OrderBy(s => s.SortCode).ToListAsync<ModuleEntity>();
+            return Find().AsNoTracking().Where(t => t.DeleteMark == 0 && t.ParentId == parentid).OrderBy(s => s.SortCode).ToListAsync();
         }
 
         /// <summary>

@@ -212,10 +212,6 @@ public class ModuleButtonService(BaseDbContext dbContext) : BaseEntityService<Mo
 
         query = query.OrderBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
 
-        var list = query.ToList();
-
-
-
         QueryResult queryResult = new()
         {
             Code = 0,
@@ -235,9 +231,6 @@ public class ModuleButtonService(BaseDbContext dbContext) : BaseEntityService<Mo
     {
         IDbConnection? connection = DbConnection();
 
-        
-        string productParameter = roleId;
-
         // System users get every button of the module, ordered by SortCode, with no authorization
         // lookup.
         if (isSystem)
@@ -255,7 +248,7 @@ public class ModuleButtonService(BaseDbContext dbContext) : BaseEntityService<Mo
         strSql.AppendLine(" AND t2.ObjectId = @ObjectId");
         strSql.AppendLine(" ORDER BY t1.SortCode");
         
-        return (await connection.QueryAsync<ModuleButtonEntity>(strSql.ToString(), new { ModuleId = moduleId, ObjectId = productParameter })).ToList();
+        return (await connection.QueryAsync<ModuleButtonEntity>(strSql.ToString(), new { ModuleId = moduleId, ObjectId = roleId })).ToList();
 
        
     }
