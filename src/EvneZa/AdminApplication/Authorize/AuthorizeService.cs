@@ -152,15 +152,15 @@ namespace EvneZa.AdminApplication.Authorize
         /// <summary>
         /// 判断权限路径下是否存在被授权的数据
         /// </summary>
-        /// <param name="fristPath"></param>
+        /// <param name="firstPath"></param>
         /// <returns></returns>
-        public async Task<bool> CheckExists(string fristPath)
+        public async Task<bool> CheckExists(string firstPath)
         {
-            // The trailing % is appended to the bound parameter, so fristPath is matched as a
-            // UrlAddress prefix: "/system" matches "/system/user". Any % or _ inside fristPath
+            // The trailing % is appended to the bound parameter, so firstPath is matched as a
+            // UrlAddress prefix: "/system" matches "/system/user". Any % or _ inside firstPath
             // also acts as a LIKE wildcard.
             string sql = "select count(1) from Base_Authorize where ObjectId  in (select ModuleId from Base_Module where 1=1 and UrlAddress like @path)";
-            var exists = await DbConnection().QueryFirstOrDefaultAsync<int>(sql, new { path = fristPath + "%" }) > 0;
+            var exists = await DbConnection().QueryFirstOrDefaultAsync<int>(sql, new { path = firstPath + "%" }) > 0;
             return exists;
         }
     }
