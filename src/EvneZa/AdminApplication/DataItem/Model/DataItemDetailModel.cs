@@ -113,7 +113,7 @@ public class DataItemDetailModel
     /// Copies every field into a new entity with no change or validation, and sets no dates;
     /// ItemDetailId passes through as given.
     /// </summary>
-    public EvneZa.AdminApplication.Entity.DataItemDetailEntity ToEntity()
+    public DataItemDetailEntity ToEntity()
     {
         DataItemDetailEntity info = new DataItemDetailEntity();
         info.ItemDetailId = this.ItemDetailId;

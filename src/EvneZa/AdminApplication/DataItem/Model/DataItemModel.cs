@@ -99,7 +99,7 @@ public class DataItemModel
     /// Copies the fields into a new entity without validation; CreateDate and ModifyDate are left
     /// unset and are set by SaveForm.
     /// </summary>
-    public EvneZa.AdminApplication.Entity.DataItemEntity ToEntity()
+    public DataItemEntity ToEntity()
     {
         DataItemEntity info = new DataItemEntity();
         // An empty ItemId makes SaveForm insert this entity as new; a filled one makes it update.
