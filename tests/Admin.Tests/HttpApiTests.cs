@@ -12,10 +12,10 @@ using Xunit;
 namespace Admin.Tests;
 
 /// <summary>
-/// Jobs 1 to 6: the HTTP routes of the started program.
+/// The HTTP routes of the started program.
 /// </summary>
 [Collection("app")]
-public class HttpJobTests(AppFixture app)
+public class HttpApiTests(AppFixture app)
 {
     private static readonly HttpMethod Get = HttpMethod.Get, Post = HttpMethod.Post, Delete = HttpMethod.Delete;
 

@@ -24,10 +24,10 @@ using Xunit;
 namespace Admin.Tests;
 
 /// <summary>
-/// Jobs 7 to 16: services taken, in a scope, from the program's own container.
+/// Services taken, in a scope, from the program's own container.
 /// </summary>
 [Collection("app")]
-public class ApplicationJobTests(AppFixture app)
+public class ApplicationServiceTests(AppFixture app)
 {
     private static Pagination Condition(object condition) => new Pagination { Rows = 50, ConditionJson = JsonSerializer.Serialize(condition) };
 
