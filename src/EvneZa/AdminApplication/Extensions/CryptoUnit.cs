@@ -10,8 +10,7 @@ namespace EvneZa.AdminApplication.Extensions
         public static byte[] GetKey(string password)
         {
             SHAProvider sha = SHAProvider.Instance;
-            byte[] result = sha.Sha1Bytes(sha.Sha1Bytes(password)).Take(16).ToArray();
-            return result;
+            return sha.Sha1Bytes(sha.Sha1Bytes(password)).Take(16).ToArray();
         }
 
         public static string Encrypt(string context, string password)

@@ -25,8 +25,7 @@ namespace EvneZa.AdminApplication.User
 		}
 		public async Task<BaseUserEntity> GetEntity(string keyValue)
 		{
-			var obj = await Find().Where(t => t.UserId == keyValue).FirstOrDefaultAsync();
-			return obj;
+			return await Find().Where(t => t.UserId == keyValue).FirstOrDefaultAsync();
 		}
 
 		public async Task<int> Enabled(string keyValue)
